@@ -189,6 +189,8 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 
     void fireBarrel_Rotation()
     {
+        miniGun_FrontSideRotator.transform.Rotate(0, 0, barrelRotationSpeed * Time.deltaTime);
+        miniGun_FrontSideRotator.transform.GetChild(0).GetComponent<MeshRenderer>().enabled = true;
     }
 
     /// <summary>

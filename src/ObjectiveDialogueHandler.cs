@@ -11,6 +11,16 @@ public class ObjectiveDialogueHandler : MonoBehaviour
     public GameObject jetmap, citymap;
     public delegate void ShowGamePlayControls(GameObject dialogueReference);
     public static event ShowGamePlayControls ShowControls;
+    void OnEnable()
+    {
+        LevelHandler.SetLevelObjectiveText += SetObjectiveText;
+    }
+
+    void OnDisable()
+    {
+        LevelHandler.SetLevelObjectiveText -= SetObjectiveText;
+    }
+
     void Start()
     {
         SoundManager.instance.PlayDialogueBoxSound();

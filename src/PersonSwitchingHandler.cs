@@ -36,6 +36,16 @@ public class PersonSwitchingHandler : MonoBehaviour
 
     int currentLevel;
 
+    void OnEnable()
+    {
+        PickUpHandler.OnPickingPosition += SwitchPersons;
+    }
+
+    void OnDisable()
+    {
+        PickUpHandler.OnPickingPosition -= SwitchPersons;
+    }
+
     /// <summary>
     /// Level indices and field names do not line up: for example index 9 uses the level1 objects
     /// and index 1 uses level2. Keep this table in step with the level order under LevelHandler.

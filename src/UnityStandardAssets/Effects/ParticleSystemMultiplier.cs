@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace UnityStandardAssets.Effects
 {
-    /// <summary>
-    /// The multiplier is not applied to the child systems in the shown code.
-    /// </summary>
     public class ParticleSystemMultiplier : MonoBehaviour
     {
         public float multiplier = 1;
@@ -15,6 +12,8 @@ namespace UnityStandardAssets.Effects
             var systems = GetComponentsInChildren<ParticleSystem>();
             foreach (var system in systems)
             {
+                system.startSize *= multiplier;
+                system.startSpeed *= multiplier;
             }
         }
     }
