@@ -107,7 +107,7 @@ public static class GamePlayScene
         model.isRescueLevel = rescueLevels.Contains(index);
         model.isDualLevel = dualLevels.Contains(index);
         model.isShootingLevel = !model.isRescueLevel && !model.isDualLevel;
-        model.criminalCount = model.isRescueLevel ? 0 : 1 + index / 4;
+        model.criminalCount = model.isRescueLevel ? 0 : 2 + index / 4;
         model.objectiveText = model.isRescueLevel ? "Rescue the injured person."
             : "Kill " + model.criminalCount + " criminals" + (model.isDualLevel ? " and rescue the injured person." : ".");
         model.startPosition = Obj("Start" + index, model.transform).transform;

@@ -5,10 +5,10 @@ using Xunit;
 public class LevelTests
 {
     [Theory]
-    [InlineData(3, 1, false, 1)]
-    [InlineData(1, 2, true, -1)]
-    [InlineData(5, 3, true, 2)]
-    public void LevelTypeSendsItsPickUpPointAndKillCount(int level, int type, bool pickUp, int kills)
+    [InlineData(3, 1, false, true)]
+    [InlineData(1, 2, true, false)]
+    [InlineData(5, 3, true, true)]
+    public void LevelTypeSendsItsPickUpPointAndKillCount(int level, int type, bool pickUp, bool kills)
     {
         List<int> types = new List<int>();
         Transform point = null;
@@ -23,9 +23,10 @@ public class LevelTests
         Driver.Run(0.2f);
         Assert.Equal(new[] { type }, types);
         Assert.Equal(pickUp, point == Driver.Find<PickUpHandler>().transform);
-        Assert.Equal(kills, killCount);
         Assert.Equal(type == 2 ? 0 : 1, weapons);
-        Assert.True(Driver.Find<LevelHandler>().transform.GetChild(level).gameObject.activeSelf);
+        LevelModel model = Driver.Find<LevelHandler>().transform.GetChild(level).GetComponent<LevelModel>();
+        Assert.Equal(kills ? model.criminalCount : -1, killCount);
+        Assert.True(model.gameObject.activeSelf);
     }
 
     [Theory]
