@@ -84,7 +84,9 @@ public static class GamePlayScene
         gun.barrelRotationSpeed = 720;
         gun.gunOne = true;
         Fill(gun);
-        Body(Obj("Enemy", game), new Vector3(0, 0, 20), 1, false).AddComponent<CharacterDamage>().gameObject.tag = "Enemy";
+        GameObject enemy = Body(Obj("Enemy", game), new Vector3(0, 0, 20), 1, false);
+        enemy.tag = "Enemy";
+        enemy.AddComponent<CharacterDamage>();
         Body(Obj("Wall", game), new Vector3(0, 0, 40), 2, false).tag = "Envirenment";
 
         Add<MoveSample>("MoveSample", null);
