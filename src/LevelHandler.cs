@@ -65,7 +65,7 @@ public class LevelHandler : MonoBehaviour
         // Objective delays match the cut scene lengths in SetGame: level 0 shows its scene from 2s
         // to 23s, the 15s group from 2s to 15s.
         if (GameConstants.currentLevel == 0)
-            Invoke("SetObjectiveText", 22f);
+            Invoke("SetObjectiveText", 23f);
         else if (currentLevel == 3 || currentLevel == 4 || currentLevel == 5 || currentLevel == 10 || currentLevel == 11 || currentLevel == 12)
             Invoke("SetObjectiveText", 15f);
         else

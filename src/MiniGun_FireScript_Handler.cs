@@ -130,6 +130,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
         {
             newTarget = null;
             once = false;
+            StopCoroutine("spawnEmptyBullets");
             firing = false;
             stopping = true;
             SoundManager.instance.SetMiniGunFiredSound(false);

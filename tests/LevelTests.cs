@@ -30,7 +30,7 @@ public class LevelTests
     }
 
     [Theory]
-    [InlineData(0, 22, 23)]
+    [InlineData(0, 23, 23)]
     [InlineData(4, 15, 15)]
     [InlineData(1, 1, 0)]
     public void ObjectiveCutSceneAndStartPositionComeOnTime(int level, float objectiveAt, float cutSceneEnd)

@@ -167,7 +167,12 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName)
         {
-            Driver.Start(this, (IEnumerator)Driver.Call(this, methodName));
+            Driver.Start(this, (IEnumerator)Driver.Call(this, methodName), methodName);
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            Driver.Stop(this, methodName);
         }
 
         public void Invoke(string methodName, float time)
@@ -223,6 +228,7 @@ namespace UnityEngine
             public int frame;
             public double until;
             public bool stopped;
+            public string name;
         }
 
         class Timer
@@ -357,11 +363,20 @@ namespace UnityEngine
             return info?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
-        internal static void Start(MonoBehaviour owner, IEnumerator body)
+        internal static void Start(MonoBehaviour owner, IEnumerator body, string name = null)
         {
-            Routine routine = new Routine { owner = owner, body = body };
+            Routine routine = new Routine { owner = owner, body = body, name = name };
             routines.Add(routine);
             Step(routine);
+        }
+
+        internal static void Stop(MonoBehaviour owner, string name)
+        {
+            foreach (Routine routine in routines.Where(r => r.owner == owner && r.name == name))
+            {
+                routine.stopped = true;
+            }
+            routines.RemoveAll(r => r.stopped);
         }
 
         static void Step(Routine routine)
