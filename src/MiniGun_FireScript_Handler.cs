@@ -31,7 +31,6 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
     public ShakeCamera cam;
     public Material playerMat;
     public bool gunOne;
-    Color temp;
     bool isTargetLocked;
     bool onceAgain;
     Transform newTarget;
@@ -41,7 +40,6 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
     void Start()
     {
         pst = bulletTracer.GetComponent<ParticleSystem>();
-        ParticleSystem.EmissionModule pem = pst.emission; 
     }
 
     IEnumerator scanTarget()
@@ -126,7 +124,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
             }
 
         }
-        else if(!gunStartFiring)
+        else
         {
             newTarget = null;
             once = false;
@@ -151,20 +149,20 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
         {
             if (gunOne)
             {
-                GameObject emp = Instantiate(emptyshells, emptyShellSpawn_location.transform.position, emptyShellSpawn_location.transform.rotation) as GameObject;
+                Instantiate(emptyshells, emptyShellSpawn_location.transform.position, emptyShellSpawn_location.transform.rotation);
             }
             else
             {
-                GameObject emp = Instantiate(emptyshells, emptyShellSpawn_locationForGun2.transform.position, emptyShellSpawn_locationForGun2.transform.rotation) as GameObject;
+                Instantiate(emptyshells, emptyShellSpawn_locationForGun2.transform.position, emptyShellSpawn_locationForGun2.transform.rotation);
             }
 
             StartCoroutine("spawnEmptyBullets");
         }
     }
 
-    public void fireButton_State(bool temp)
+    public void fireButton_State(bool isPressed)
     {
-        if (temp)
+        if (isPressed)
         {
                 gunStartFiring = true;
         }
@@ -199,8 +197,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
     /// </summary>
     void spawnParticle(Transform obj, Vector3 pos)
     {
-        GameObject obj1 = Instantiate(fireParticle, pos, obj.rotation) as GameObject;
-        Destroy(obj1, 1f);
+        Destroy(Instantiate(fireParticle, pos, obj.rotation), 1f);
     }
 
 
