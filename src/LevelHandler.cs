@@ -45,8 +45,7 @@ public class LevelHandler : MonoBehaviour
         // war level.
         if (GameConstants.currentLevel <= GameConstants.TotalLevels)
         { //level screen
-            string levelno=currentLevel.ToString();
-            ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName+ "Level "+ levelno +" Started.");
+            ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName+ "Level "+ currentLevel +" Started.");
         }
         else
         {
