@@ -72,8 +72,8 @@ public class MainMenuHandler : MonoBehaviour
     void ShowRateUsDialogue()
     {
 
-        // RateIt starts at 1 and grows on every menu start, so the dialogue shows on the 2nd, 5th,
-        // 8th start and so on, until RateUs is set to a non-zero value.
+        // RateIt starts at 1 and grows on every menu start, so the dialogue shows on the 3rd, 6th,
+        // 9th start and so on, until RateUs is set to a non-zero value.
         if (PlayerPrefs.GetInt("RateUs", 0) == 0 && PlayerPrefs.GetInt("RateIt", 1) % 3 == 0)
         {
             rateUsDialogue.SetActive(true);
