@@ -343,11 +343,7 @@ namespace UnityEngine
                 else if (!active && script.live)
                 {
                     script.live = false;
-                    foreach (Routine routine in routines.Where(r => r.owner == script))
-                    {
-                        routine.stopped = true;
-                    }
-                    routines.RemoveAll(r => r.stopped);
+                    Stop(script);
                     Call(script, "OnDisable");
                 }
             }
@@ -370,9 +366,12 @@ namespace UnityEngine
             Step(routine);
         }
 
-        internal static void Stop(MonoBehaviour owner, string name)
+        /// <summary>
+        /// Stops the owner's coroutines started under name, or all of them when name is null.
+        /// </summary>
+        internal static void Stop(MonoBehaviour owner, string name = null)
         {
-            foreach (Routine routine in routines.Where(r => r.owner == owner && r.name == name))
+            foreach (Routine routine in routines.Where(r => r.owner == owner && (name == null || r.name == name)))
             {
                 routine.stopped = true;
             }
